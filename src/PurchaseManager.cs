@@ -1,0 +1,94 @@
+using UnityEngine;
+
+public class PurchaseManager : MonoBehaviour
+{
+    [HideInInspector]
+    public FullVersionClickedPlace MyFullVersionClickedPlace;
+
+
+    private static string _isGunUnlockedString = "isGunUnlocked";
+    private static string _isremoveAdString = "isRemoveAd";
+    private static string _isAllLevelsUnlockedString = "isAllLevelsUnlockedString";
+    private static string _isFullVersionUnlockedString = "isFullVersionUnlockedString";
+
+    private static PurchaseManager _reference;
+    public static PurchaseManager Instance
+    {
+        get { return _reference; }
+    }
+
+    private PurchaseItems _curItem;
+
+    private bool _restoring = false;
+
+    private void Awake()
+    {
+        _reference = this;
+    }
+
+    private void Start()
+    {
+    }
+
+    private void OnDestroy()
+    {
+    }
+
+    private void purchaseFailed(string errorOrSkuId)
+    {
+        Debug.Log("purchase failed with error or productId: " + errorOrSkuId);
+        setActivityView(false);
+        EtceteraAndroid.showAlert("Failed!", "Purchase failed.", "OK");
+    }
+
+    private void purchaseCancelled(string error)
+    {
+        setActivityView(false);
+    }
+				
+    public bool GunUnlocked
+    {
+        get { return PlayerPrefs.GetInt(_isGunUnlockedString, 0) == 0 ? false : true; }
+        set
+        {
+            if (value)
+            {
+                PlayerPrefs.SetInt(_isGunUnlockedString, 1);
+                SocialManager.Instance.ReportAchievementProgress(AchievementsList.ava_unlockgun, 100);
+            }
+            else
+            {
+                PlayerPrefs.SetInt(_isGunUnlockedString, 0);
+            }
+        }
+    }
+
+    public void PurchaseItem(PurchaseItems item)
+    {
+				_curItem = item;
+    }
+	
+    public void RestorePurchases()
+    {}
+
+    private void restoreTransactionsFailed(string error)
+    {
+        setActivityView(false);
+        Debug.Log("restoreTransactionsFailed: " + error);
+    }
+
+    private void setActivityView(bool state)
+    {
+        if(state)
+        {
+            InputManager.Instance.EnableInput = false;
+        }
+        else
+        {
+            if(!FadeManager.Instance.IsShowingAnyFade)
+            {
+                InputManager.Instance.EnableInput = true;
+            }
+        }
+    }
+}
