@@ -39,7 +39,7 @@ public class MainManager : MonoBehaviour
 
 	#region isRated variables
 	
-	private string _playedDaysCountString;
+	private string _playedDaysCountString = "PlayedDaysCount";
 	private string _isRatedString = "isRated";
 	
 	#endregion

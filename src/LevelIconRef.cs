@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelIconRef : MonoBehaviour
+{
+	public GameObject LockIcon;
+}

@@ -1,0 +1,7 @@
+// Unity stand-in: a material's colour.
+namespace UnityEngine;
+
+public class Material
+{
+	public Color color = Color.white;
+}
