@@ -127,6 +127,7 @@ public static class Scenes
 		managers.AddComponent<PurchaseManager>();
 		managers.AddComponent<SocialManager>();
 		managers.AddComponent<EtceteraAndroidManager>();
+		add<BillingAndroidManager>("BillingAndroidManager", managers);
 		move("ChangeScene", managers, 0f, 800f, FadeGroups.changeSceneIn, at(0f, 0f), FadeGroups.changeSceneOut, at(0f, 800f));
 
 		LevelGUI gui = add<LevelGUI>("LevelGUI", managers);

@@ -28,10 +28,38 @@ public class PurchaseManager : MonoBehaviour
 
     private void Start()
     {
+        BillingAndroidManager.purchaseSucceededEvent += purchaseSucceeded;
+        BillingAndroidManager.purchaseFailedEvent += purchaseFailed;
+        BillingAndroidManager.purchaseCancelledEvent += purchaseCancelled;
+        BillingAndroidManager.restoreTransactionsFailedEvent += restoreTransactionsFailed;
     }
 
     private void OnDestroy()
     {
+        BillingAndroidManager.purchaseSucceededEvent -= purchaseSucceeded;
+        BillingAndroidManager.purchaseFailedEvent -= purchaseFailed;
+        BillingAndroidManager.purchaseCancelledEvent -= purchaseCancelled;
+        BillingAndroidManager.restoreTransactionsFailedEvent -= restoreTransactionsFailed;
+    }
+
+    private void purchaseSucceeded(string productId)
+    {
+        setActivityView(false);
+        switch ((PurchaseItems)System.Enum.Parse(typeof(PurchaseItems), productId))
+        {
+            case PurchaseItems.Gun:
+                GunUnlocked = true;
+                break;
+            case PurchaseItems.RemoveAd:
+                PlayerPrefs.SetInt(_isremoveAdString, 1);
+                break;
+            case PurchaseItems.AllLevels:
+                PlayerPrefs.SetInt(_isAllLevelsUnlockedString, 1);
+                break;
+            case PurchaseItems.FullVersion:
+                PlayerPrefs.SetInt(_isFullVersionUnlockedString, 1);
+                break;
+        }
     }
 
     private void purchaseFailed(string errorOrSkuId)
@@ -66,10 +94,15 @@ public class PurchaseManager : MonoBehaviour
     public void PurchaseItem(PurchaseItems item)
     {
 				_curItem = item;
+        setActivityView(true);
+        BillingAndroid.purchaseProduct(_curItem.ToString());
     }
 	
     public void RestorePurchases()
-    {}
+    {
+        setActivityView(true);
+        BillingAndroid.restoreTransactions();
+    }
 
     private void restoreTransactionsFailed(string error)
     {

@@ -26,10 +26,15 @@ public class SocialManager : MonoBehaviour
     
     public void ReportAchievementProgress(AchievementsList achievementID, float percentageToAdd)
     {
+        ReportAchievementProgress(achievementID, percentageToAdd, false);
     }
 
     public void ReportAchievementProgress(AchievementsList achievementID, float percentage, bool absolute)
     {
+        string key = achievementID.ToString();
+        float progress = Mathf.Min(100f, absolute ? percentage : PlayerPrefs.GetFloat(key, 0f) + percentage);
+        PlayerPrefs.SetFloat(key, progress);
+        Social.ReportProgress(key, progress, null);
     }
 	
 	#endregion

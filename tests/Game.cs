@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -18,5 +20,30 @@ public static class Game
 		}
 		Player.Load(scene);
 		Player.Run(seconds);
+	}
+
+	// from the logo to the main menu, then the level's icon is tapped
+	public static void StartLevel(int levelId)
+	{
+		Start("Logo", 7f);
+		Host.Run("tap Level" + levelId + ".OnTap");
+		Player.Run(3f);
+	}
+
+	// what the game logs meanwhile
+	public static string Output(Action action)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
 	}
 }
