@@ -30,6 +30,12 @@ public static class Game
 		Player.Run(3f);
 	}
 
+	// an object of the scene by its name, active or not
+	public static GameObject Obj(string name)
+	{
+		return Player.ObjectsList.Find(g => g.name == name);
+	}
+
 	// what the game logs meanwhile
 	public static string Output(Action action)
 	{
