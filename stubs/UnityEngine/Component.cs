@@ -19,11 +19,6 @@ public class Component : Object
 		set { gameObject.name = value; }
 	}
 
-	public string tag
-	{
-		get { return gameObject.tag; }
-	}
-
 	public T GetComponent<T>() where T : class
 	{
 		return gameObject.GetComponent<T>();

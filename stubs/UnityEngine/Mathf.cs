@@ -32,9 +32,4 @@ public static class Mathf
 	{
 		return a < b ? a : b;
 	}
-
-	public static float Abs(float f)
-	{
-		return System.Math.Abs(f);
-	}
 }

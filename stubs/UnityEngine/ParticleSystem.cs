@@ -5,13 +5,12 @@ public class ParticleSystem : Component
 {
 	public Color startColor = Color.white;
 	public float duration = 1f;
-	public bool loop;
 
 	private float _endTime = -1f;
 
 	public bool isPlaying
 	{
-		get { return loop ? _endTime >= 0f : Time.time < _endTime; }
+		get { return Time.time < _endTime; }
 	}
 
 	public void Play()

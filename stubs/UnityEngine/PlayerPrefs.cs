@@ -17,22 +17,12 @@ public static class PlayerPrefs
 		return PrefsDict.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 	}
 
-	public static string GetString(string key, string defaultValue = "")
-	{
-		return PrefsDict.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-	}
-
 	public static void SetInt(string key, int value)
 	{
 		PrefsDict[key] = value;
 	}
 
 	public static void SetFloat(string key, float value)
-	{
-		PrefsDict[key] = value;
-	}
-
-	public static void SetString(string key, string value)
 	{
 		PrefsDict[key] = value;
 	}

@@ -32,11 +32,6 @@ public struct Vector3
 		return new Vector3(a.x * d, a.y * d, a.z * d);
 	}
 
-	public static Vector3 operator /(Vector3 a, float d)
-	{
-		return new Vector3(a.x / d, a.y / d, a.z / d);
-	}
-
 	public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
 	{
 		t = Mathf.Clamp01(t);
