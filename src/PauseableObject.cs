@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class PauseableObject : MonoBehaviour
 {
-	protected GameState _gameState;
-
 	protected virtual void Start()
 	{
 		CoreManager.Instance.AddPauseable(this);
@@ -19,6 +17,5 @@ public class PauseableObject : MonoBehaviour
 
 	public virtual void onGameState(GameState state)
 	{
-		_gameState = state;
 	}
 }
