@@ -23,7 +23,7 @@ public class Object
 
 	public static Object Instantiate(Object original)
 	{
-		GameObject source = original as GameObject ?? ((Component)original).gameObject;
+		GameObject source = gameObjectOf(original);
 		Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 		GameObject copy = cloneTree(source, map);
 		copy.name = source.name + "(Clone)";
@@ -41,8 +41,13 @@ public class Object
 	public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 	{
 		Object copy = Instantiate(original);
-		(copy as GameObject ?? ((Component)copy).gameObject).transform.position = position;
+		gameObjectOf(copy).transform.position = position;
 		return copy;
+	}
+
+	static GameObject gameObjectOf(Object o)
+	{
+		return o as GameObject ?? ((Component)o).gameObject;
 	}
 
 	static GameObject cloneTree(GameObject source, Dictionary<Object, Object> map)
@@ -136,7 +141,7 @@ public class Object
 
 	public static void DontDestroyOnLoad(Object o)
 	{
-		Transform tr = (o as GameObject ?? ((Component)o).gameObject).transform;
+		Transform tr = gameObjectOf(o).transform;
 		while (tr.parent)
 		{
 			tr = tr.parent;
