@@ -11,10 +11,10 @@ public class ItemScroller : MonoBehaviour
 		get{ return _currentItem; }
 		set
 		{
-			_currentItem = value;
 			Vector3 pos = transform.localPosition;
-			pos.x = -ItemsArr[value].transform.localPosition.x;
+			pos.x += ItemsArr[_currentItem].transform.localPosition.x - ItemsArr[value].transform.localPosition.x;
 			transform.localPosition = pos;
+			_currentItem = value;
 		}
 	}
 }

@@ -32,7 +32,8 @@ public class MenuTests
 		Assert.True(Game.Obj("GunMenuButton").active);
 		Assert.Equal(1, MainMenu.Instance.ChaptersItemScroller.CurrentItem);
 		Assert.Equal(2, MainMenu.Instance.ChapterItemsArr[1].CurrentItem);
-		Assert.Equal(-300f, Game.Obj("Chapter2").transform.localPosition.x);
+		Assert.Equal(-1136f, Game.Obj("Chapters").transform.localPosition.x);
+		Assert.Equal(0f, Game.Obj("Level14").transform.position.x);
 		Assert.NotNull(Game.Obj("IceBackground"));
 		Assert.True(ShareScene.Instance);
 		Assert.Equal("MenuMusic", SoundManager.Instance.MusicSource.clip.name);
