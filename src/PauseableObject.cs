@@ -15,7 +15,9 @@ public class PauseableObject : MonoBehaviour
 		}
 	}
 
+	// paused while the game is not playing
 	public virtual void onGameState(GameState state)
 	{
+		enabled = state == GameState.Playing;
 	}
 }

@@ -71,8 +71,11 @@ public class LevelTests
 		Assert.Equal(2, digit(gui.ScoreDigitsArr, 2));
 		Assert.Equal(1, digit(gui.CoinsDigitsArr, 0));
 		Assert.True(gui.DiamondIcon.active && gui.PuzzleIcon.active);
-		Player.Run(2f);
-		Assert.Equal((int)game.GameTime, digit(gui.TimerDigitsArr, 0));
+		Assert.Equal(0f, game.GameTime);
+		game.PlayerStart = true;
+		Player.Run(2.5f);
+		Assert.Equal(2.5f, game.GameTime, 3);
+		Assert.Equal(2, digit(gui.TimerDigitsArr, 0));
 
 		game.PlayPortParticle(new Vector3(10f, 20f, 0f));
 		ParticleSystem port = Game.Obj("Port(Clone)").GetComponent<ParticleSystem>();
@@ -106,7 +109,9 @@ public class LevelTests
 		Assert.True(MainCharacter.Instance.MyCollider.enabled);
 		Assert.Equal(0, game.InGameScore);
 		Assert.Equal(0, game.CoinsCount);
-		Assert.True(game.GameTime < 0.3f);
+		Player.Run(1.5f);
+		Assert.Equal(0f, game.GameTime);
+		Assert.Equal(0, digit(LevelGUI.Instance.TimerDigitsArr, 0));
 		Assert.False(game.PlayerStart);
 		Assert.False(LevelGUI.Instance.DiamondIcon.active);
 		Assert.Equal(0, digit(LevelGUI.Instance.ScoreDigitsArr, 0));
@@ -132,7 +137,8 @@ public class LevelTests
 		{
 			Assert.True(MainManager.Instance.GetLevelTrophyState(3, trophy));
 		}
-		Assert.Equal(game.EndTime, MainManager.Instance.GetLevelTime(3));
+		Assert.Equal(10f, game.EndTime);
+		Assert.Equal(10f, MainManager.Instance.GetLevelTime(3));
 		Assert.Equal((100 + (120 - game.EndTimeInt) * 10) * 6, MainManager.Instance.GetLevelScore(3));
 		Assert.Contains("Social: ava_normalallbadges 100%", log);
 		Assert.Contains("Social: ava_finishfirstlevel 100%", log);
@@ -154,6 +160,7 @@ public class LevelTests
 		game.CoinTotal = 3;
 		game.AddCoinsCount(Vector3.zero);
 		game.AddInGameScore(700);
+		game.PlayerStart = true;
 		game.GameTime = 125f;
 		Player.Run(5f);
 		game.EndLevel();
