@@ -12,14 +12,11 @@ public static class Scenes
 		Player.Register("Ice-Back", () => buildBack("Ice"));
 		Player.Register("Cave-Back", () => buildBack("Cave"));
 		Player.Register("ShareScene", buildShareScene);
-		Player.Register("0", buildStory);
-		for (int id = 1; id < 36; ++id)
+		// 0, 10, 12, 22, 24 and 34 are the chapters' story scenes, built with the one story script there is
+		for (int id = 0; id < 36; ++id)
 		{
-			if (id != 10 && id != 12 && id != 22 && id != 24 && id != 34)
-			{
-				int levelId = id;
-				Player.Register(id.ToString(), () => buildLevel(levelId));
-			}
+			int levelId = id;
+			Player.Register(id.ToString(), id % 12 == 0 || id % 12 == 10 ? buildStory : () => buildLevel(levelId));
 		}
 	}
 

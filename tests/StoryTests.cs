@@ -37,14 +37,16 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void SkippingTheStoryEndsItAtOnce()
+	public void AChaptersStoryIconOpensTheStoryAndSkippingItEndsItAtOnce()
 	{
 		Game.Start("Logo", 5f);
-		Host.Run("tap Level0.OnTap");
+		Host.Run("tap Level10.OnTap");
 		Player.Run(3f);
+		Assert.Equal("10", Application.loadedLevelName);
 		((StorySceneBegining)Object.FindObjectOfType(typeof(StorySceneBegining))).SkipStory();
 		Player.Run(2f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.True(InputManager.Instance.enabled && InputManager.Instance.EnableInput);
 		Assert.Equal(100f, PlayerPrefs.GetFloat("ava_skipstory"));
 		Assert.Equal(0f, PlayerPrefs.GetFloat("ava_movie1"));
 		Assert.Equal(0, MainManager.Instance.LastSeenStoryLevel);
