@@ -163,10 +163,10 @@ public static class Host
 		{
 			return Enum.Parse(type, s);
 		}
-		if (type == typeof(Vector3))
+		if (type == typeof(Vector3) || type == typeof(Color))
 		{
-			float[] xyzArr = s.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
-			return new Vector3(xyzArr[0], xyzArr[1], xyzArr[2]);
+			float[] partsArr = s.Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+			return type == typeof(Color) ? new Color(partsArr[0], partsArr[1], partsArr[2], partsArr[3]) : new Vector3(partsArr[0], partsArr[1], partsArr[2]);
 		}
 		return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
 	}
