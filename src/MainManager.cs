@@ -182,8 +182,6 @@ public class MainManager : MonoBehaviour
 
 	private void Awake()
 	{
-        PlayerPrefs.DeleteAll();
-
 		_reference = this;
 
 		Vector2 d = Camera.main.ViewportToWorldPoint( new Vector3( 1f, 1f, 0f ) ) - Camera.main.ViewportToWorldPoint( new Vector3( 0f, 0f, 0f ) );

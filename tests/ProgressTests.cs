@@ -25,6 +25,14 @@ public class ProgressTests
 		Assert.Equal(900, PlayerPrefs.GetInt("5s"));
 		Assert.Equal(1000, main.GetTotalScore());
 
+		// a later launch of the game finds what an earlier one saved
+		Player.Reset();
+		PlayerPrefs.SetInt("23u", 1);
+		Player.Load("Logo");
+		Player.Run(0.1f);
+		main = MainManager.Instance;
+		Assert.True(main.IsLevelUnlocked(23));
+
 		main.resetLevelsData();
 		Assert.Equal(0, PlayerPrefs.GetInt("23u", 1));
 		Assert.Equal(0, PlayerPrefs.GetInt("5p", 1));
