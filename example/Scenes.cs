@@ -233,7 +233,7 @@ public static class Scenes
 		menu.ControlButtonsSprArr = new PackedSprite[4];
 		for (int i = 0; i < 4; ++i)
 		{
-			menu.ControlButtonsArr[i] = move(keyNamesArr[i] + "Edit", root, -400f + 250f * i, -800f, FadeGroups.controlEditorIn, at(0f, 0f));
+			menu.ControlButtonsArr[i] = move(keyNamesArr[i] + "Edit", root, -400f + 250f * i, -800f, FadeGroups.controlEditorIn, at(-400f + 250f * i, 0f));
 			menu.ControlButtonsSprArr[i] = menu.ControlButtonsArr[i].gameObject.AddComponent<PackedSprite>();
 		}
 		menu.ControlsVisibilitySlider = add<UI_Slider>("ControlsSlider", editor, 0f, 200f);

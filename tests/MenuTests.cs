@@ -169,6 +169,9 @@ public class MenuTests
 		Game.Start("Logo", 5f);
 		MainMenu menu = MainMenu.Instance;
 		Transform left = menu.ControlButtonsArr[0].transform;
+		FadeManager.Instance.Fade(FadeGroups.controlEditorIn);
+		Player.Run(1f);
+		Assert.Equal(new Vector3(-150f, 0f, 0f), menu.ControlButtonsArr[1].transform.position);
 		menu.UpdateControlInPos();
 		FadeManager.Instance.Fade(FadeGroups.controlEditorIn);
 		Player.Run(1f);
